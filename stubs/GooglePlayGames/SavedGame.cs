@@ -80,7 +80,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 		public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
 			byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
 		{
-			Game game = games[metadata.Filename];
+			Game game = (Game)metadata;
 			game.Data = updatedBinaryData;
 			game.TotalTimePlayed = updateForMetadata.UpdatedPlayedTime;
 			game.Description = updateForMetadata.UpdatedDescription;
@@ -89,7 +89,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
 		public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
 		{
-			completedCallback(SavedGameRequestStatus.Success, games[metadata.Filename].Data);
+			completedCallback(SavedGameRequestStatus.Success, ((Game)metadata).Data);
 		}
 
 		private class Game : ISavedGameMetadata
