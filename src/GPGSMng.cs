@@ -39,6 +39,9 @@ public class GPGSMng : Singleton<GPGSMng>
 
 	public string saveData;
 
+	//When play began, or the last save to the cloud
+	private System.DateTime playedSince = System.DateTime.UtcNow;
+
 	public bool GetRewardBasedVideoReady()
 	{
 		if(this.rewardBasedVideo == null)
@@ -104,7 +107,8 @@ public class GPGSMng : Singleton<GPGSMng>
 	
 	public Sprite GetImageGPGS()
 	{
-		if (Social.localUser.authenticated)
+		// Null also until the avatar has loaded after sign-in.
+		if (Social.localUser.authenticated && Social.localUser.image != null)
 		{
 			Texture2D tempImg = Social.localUser.image;
 			// The pivot at 0.5, 0.5 centres the sprite on the avatar texture.
@@ -156,8 +160,8 @@ public class GPGSMng : Singleton<GPGSMng>
 	//구매하지 않은 경우에만 광고를 인식토록 함
 	public void AdmobStart()
 	{
-		// Ads are never created once AdOff exists, so bannerView and interstitialAd stay null and
-		// the show and hide methods must check for null.
+		// Ads are never created once AdOff exists, nor on platforms other than iOS and Android, so
+		// bannerView and interstitialAd stay null and the show and hide methods must check for null.
 		if(!PlayerPrefs.HasKey("AdOff"))
 		{
 			if(Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)
@@ -176,6 +180,10 @@ public class GPGSMng : Singleton<GPGSMng>
 			else if(Application.platform == RuntimePlatform.Android)
 			{
 				bannerView = new BannerView("YOUR_ANDROID_BANNER_AD_UNIT_ID", AdSize.Banner, AdPosition.Bottom);
+			}
+			else
+			{
+				return;
 			}
 			// Handlers are attached before LoadAd so the first load result is not missed.
 			bannerView.OnAdLoaded  += BannerLoadSuccess;
@@ -288,6 +296,11 @@ public class GPGSMng : Singleton<GPGSMng>
 		// Ad removal purchase is stored as the mere presence of the AdOff key; its value is never
 		// read.
 		if(PlayerPrefs.HasKey("AdOff"))
+		{
+			return;
+		}
+
+		if(interstitialAd == null)
 		{
 			return;
 		}
@@ -421,10 +434,11 @@ public class GPGSMng : Singleton<GPGSMng>
 	{
 		if (status == SavedGameRequestStatus.Success)
 		{
-			// The time of day is passed as total playtime, so UseLongestPlaytime keeps the copy
-			// saved latest in the day, not the one played longest; a save just after midnight
-			// loses to an older one from the evening.
-			SaveGame (game, ConvertStringToByteArray (saveData), System.DateTime.Now.TimeOfDay);
+			// The opened save's playtime plus the time played since, so UseLongestPlaytime keeps
+			// the newest progress.
+			System.DateTime now = System.DateTime.UtcNow;
+			SaveGame (game, ConvertStringToByteArray (saveData), game.TotalTimePlayed + (now - playedSince));
+			playedSince = now;
 		}
 	}
 

@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +21,9 @@ public class GPGSMngTests
 		Sprite avatar = gpgs.GetImageGPGS();
 		Assert.Equal(new Rect(0, 0, 96, 96), avatar.rect);
 		Assert.Equal(new Vector2(0.5f, 0.5f), avatar.pivot);
+		//Right after sign-in the avatar may not have loaded yet
+		typeof(PlayGamesLocalUser).GetProperty("image").SetValue(Social.localUser, null);
+		Assert.Null(gpgs.GetImageGPGS());
 
 		gpgs.LogoutGPGS();
 
@@ -35,7 +41,15 @@ public class GPGSMngTests
 		GPGSMng gpgs = GPGSMng.GetInstance;
 		PlayerPrefs.SetInt("2001_2", 1);
 		PlayerPrefs.SetInt("FirstStart", 3);
+		//An earlier save, from another session, with two hours played
+		ISavedGameClient cloud = PlayGamesPlatform.Instance.SavedGame;
+		ISavedGameMetadata saved = null;
+		cloud.OpenWithAutomaticConflictResolution("GameDB", DataSource.ReadCacheOrNetwork,
+			ConflictResolutionStrategy.UseLongestPlaytime, (status, game) => saved = game);
+		cloud.CommitUpdate(saved, new SavedGameMetadataUpdate.Builder().WithUpdatedPlayedTime(TimeSpan.FromHours(2)).Build(),
+			new byte[0], (status, game) => {});
 		gpgs.SaveToCloud();
+		Assert.InRange(saved.TotalTimePlayed, TimeSpan.FromHours(2), TimeSpan.FromHours(2) + TimeSpan.FromMinutes(1));
 		dataBase.DataReset();
 		List<bool> answers = new List<bool>();
 		gpgs.loadSuccess = answers.Add;
