@@ -126,7 +126,7 @@ public class DataBase : Singleton<DataBase>
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		//Frame Set
 		QualitySettings.vSyncCount = 0;
-		Application.targetFrameRate = adViewMinTime;
+		Application.targetFrameRate = 60;
 
 		//XML 맵파일 로드
 		XmlMapFileLoad();
