@@ -173,7 +173,7 @@ public class DataBase : Singleton<DataBase>
 		string _name;
 		string contents;
 		int _width = 0;
-		int _heigth = 0;
+		int _height = 0;
 		int _xPos = 0;
 		int _yPos = 0;
 		int _size = 0;
@@ -240,7 +240,7 @@ public class DataBase : Singleton<DataBase>
 						}
 
 						_width = int.Parse(addMapInfoNode.Attributes["w"].Value);
-						_heigth = int.Parse(addMapInfoNode.Attributes["h"].Value);
+						_height = int.Parse(addMapInfoNode.Attributes["h"].Value);
 						_xPos = int.Parse(addMapInfoNode.Attributes["x"].Value);
 						_yPos = int.Parse(addMapInfoNode.Attributes["y"].Value);
 
@@ -250,7 +250,7 @@ public class DataBase : Singleton<DataBase>
 							mapData.Add(
 								id, 
 								new MapData(
-									false, _name, string.Empty, _width, _heigth, _xPos, _yPos, _size, null
+									false, _name, string.Empty, _width, _height, _xPos, _yPos, _size, null
 								)
 							);
 						}
@@ -289,7 +289,7 @@ public class DataBase : Singleton<DataBase>
 								mapData.Add(
 									id, 
 									new MapData(
-										true, _name, string.Empty, _width, _heigth, _xPos, _yPos, _size, divisionList
+										true, _name, string.Empty, _width, _height, _xPos, _yPos, _size, divisionList
 									)
 								);
 							}
@@ -299,7 +299,7 @@ public class DataBase : Singleton<DataBase>
 								mapData.Add(
 									id, 
 									new MapData(
-										true, _name, string.Empty, _width, _heigth, _xPos, _yPos, _size, divisionList
+										true, _name, string.Empty, _width, _height, _xPos, _yPos, _size, divisionList
 									)
 								);
 							}
@@ -355,7 +355,7 @@ public class DataBase : Singleton<DataBase>
 					}
 
 					_width = int.Parse(addMapInfoNode.Attributes["w"].Value);
-					_heigth = int.Parse(addMapInfoNode.Attributes["h"].Value);
+					_height = int.Parse(addMapInfoNode.Attributes["h"].Value);
 					_xPos = int.Parse(addMapInfoNode.Attributes["x"].Value);
 					_yPos = int.Parse(addMapInfoNode.Attributes["y"].Value);
 					_size = int.Parse(addMapInfoNode.Attributes["area_size"].Value);
@@ -389,7 +389,7 @@ public class DataBase : Singleton<DataBase>
 					mapData.Add(
 						id, 
 						new MapData(
-							true, _name, contents, _width, _heigth, _xPos, _yPos, _size, divisionList
+							true, _name, contents, _width, _height, _xPos, _yPos, _size, divisionList
 						)
 					);
 				}
