@@ -262,7 +262,6 @@ public class DataBase : Singleton<DataBase>
 							{
 								string division = addMapInfoNode.Attributes["completeDivision"].Value;
 								string divisionData = null;
-								int num = 0;
 								divisionList = new List<int>();
 
 								for(int d = 0; d < division.Length; d++)
@@ -273,15 +272,13 @@ public class DataBase : Singleton<DataBase>
 									}
 									else
 									{
-										num = int.Parse(divisionData);
-										divisionList.Add(num);
+										divisionList.Add(int.Parse(divisionData));
 										divisionData = null;
 									}
 
 									if(d == division.Length - 1)
 									{
-										num = int.Parse(divisionData);
-										divisionList.Add(num);
+										divisionList.Add(int.Parse(divisionData));
 										divisionData = null;
 									}
 								}
@@ -362,7 +359,6 @@ public class DataBase : Singleton<DataBase>
 
 					string division = addMapInfoNode.Attributes["completeDivision"].Value;
 					stringBuilder.Remove(0, stringBuilder.Length);
-					int num = 0;
 					divisionList = new List<int>();
 
 					for(int d = 0; d < division.Length; d++)
@@ -373,15 +369,13 @@ public class DataBase : Singleton<DataBase>
 						}
 						else
 						{
-							num = int.Parse(stringBuilder.ToString());
-							divisionList.Add(num);
+							divisionList.Add(int.Parse(stringBuilder.ToString()));
 							stringBuilder.Remove(0, stringBuilder.Length);
 						}
 
 						if(d == division.Length - 1)
 						{
-							num = int.Parse(stringBuilder.ToString());
-							divisionList.Add(num);
+							divisionList.Add(int.Parse(stringBuilder.ToString()));
 							stringBuilder.Remove(0, stringBuilder.Length);
 						}
 					}
@@ -419,8 +413,7 @@ public class DataBase : Singleton<DataBase>
 		{
 			if(data[i] == '|')
 			{
-				int val = int.Parse(valData.ToString());
-				parseData.Add(keyData.ToString(), val);
+				parseData.Add(keyData.ToString(), int.Parse(valData.ToString()));
 
 				isText = false;
 				keyData.Remove(0, keyData.Length);
@@ -560,15 +553,12 @@ public class DataBase : Singleton<DataBase>
 		string[] _keys = new string[parseData.Count];
 		int[] _values = new int[parseData.Count];
 
-		string value = null;
-
 		parseData.Keys.CopyTo(_keys, 0);
 		parseData.Values.CopyTo(_values, 0);
 
 		for(int i = 0; i < parseData.Count; i++)
 		{
-			value = _values[i].ToString();
-			stringBuilder.Append(_keys[i] + "," + value + "|");
+			stringBuilder.Append(_keys[i] + "," + _values[i].ToString() + "|");
 		}
 
 		data = null;
