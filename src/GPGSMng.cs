@@ -112,9 +112,7 @@ public class GPGSMng : Singleton<GPGSMng>
 		{
 			Texture2D tempImg = Social.localUser.image;
 			// The pivot at 0.5, 0.5 centres the sprite on the avatar texture.
-			Sprite sp = Sprite.Create(tempImg,new Rect(0,0,tempImg.width,tempImg.height),new Vector2(0.5f,0.5f));
-
-			return sp;
+			return Sprite.Create(tempImg,new Rect(0,0,tempImg.width,tempImg.height),new Vector2(0.5f,0.5f));
 		}
 		return null;
 	}
@@ -169,8 +167,7 @@ public class GPGSMng : Singleton<GPGSMng>
 				return;
 			}
 			
-			AdRequest.Builder bannerBuilder = new AdRequest.Builder();
-			AdRequest request = bannerBuilder.Build();
+			AdRequest request = new AdRequest.Builder().Build();
 
 			//배너광고 출력 초기 세팅
 			if(Application.platform == RuntimePlatform.IPhonePlayer)
